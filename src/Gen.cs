@@ -12,7 +12,7 @@ namespace GenVersion
         /// Wrapper whose versions field matches the top-level "versions" key of
         /// FirmwareVersion.json.
         /// </summary>
-        private struct DXP { public List<Version> versions; };
+        private struct VersionHistory { public List<Version> versions; };
         /// <summary>
         /// Both branches open the same relative path, so a missing file throws here rather than
         /// yielding empty text.
@@ -58,8 +58,8 @@ namespace GenVersion
 
             // Stored in the field so addVersion and updateVersion write back the same wrapper
             // shape.
-            dxp = web.Deserialize(json);
-            return dxp.versions;
+            history = web.Deserialize(json);
+            return history.versions;
 
         }
         public void addVersion(Version v)
@@ -69,8 +69,8 @@ namespace GenVersion
             List<Version> vlist =  getVersions();
             StreamWriter sw = streamWriter();
             vlist.Add(v);
-            dxp.versions = vlist;
-            string json = web.Serialize(dxp);
+            history.versions = vlist;
+            string json = web.Serialize(history);
             sw.Write(json);
             sw.Dispose();
             sw.Close();
@@ -84,18 +84,18 @@ namespace GenVersion
             JsonPaserWeb web = new JsonPaserWeb();
             StreamWriter sw = streamWriter();
 
-            dxp.versions = versions;
-            string json = web.Serialize(dxp);
+            history.versions = versions;
+            string json = web.Serialize(history);
             sw.Write(json);
             sw.Dispose();
             sw.Close();
 
         }
-        private DXP dxp;
+        private VersionHistory history;
 
         private class JsonPaserWeb
         {
-            public string Serialize(DXP obj)
+            public string Serialize(VersionHistory obj)
             {
 
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
@@ -103,14 +103,14 @@ namespace GenVersion
                 string txt = serializer.Serialize(obj);
                 return txt;
             }
-            public DXP Deserialize(string json)
+            public VersionHistory Deserialize(string json)
             {
                 // An empty file is rejected with an explicit error instead of deserializing to an
                 // empty wrapper.
                 if (json == "") throw new Exception("没有数据");
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
-                DXP dxp = serializer.Deserialize<DXP>(json);
-                return dxp;
+                VersionHistory history = serializer.Deserialize<VersionHistory>(json);
+                return history;
             }
         }
 
