@@ -100,8 +100,7 @@ namespace GenVersion
 
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
               // 将对象序列化为 JSON 字符串
-                string txt = serializer.Serialize(obj);
-                return txt;
+                return serializer.Serialize(obj);
             }
             public VersionHistory Deserialize(string json)
             {
@@ -109,8 +108,7 @@ namespace GenVersion
                 // empty wrapper.
                 if (json == "") throw new Exception("没有数据");
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
-                VersionHistory history = serializer.Deserialize<VersionHistory>(json);
-                return history;
+                return serializer.Deserialize<VersionHistory>(json);
             }
         }
 
