@@ -54,7 +54,7 @@ namespace GenVersion
         public List<Version> getVersions()
         {
             string json = streamRead();
-            JsonPaserWeb web = new JsonPaserWeb();
+            JsonParserWeb web = new JsonParserWeb();
 
             // Stored in the field so addVersion and updateVersion write back the same wrapper
             // shape.
@@ -64,7 +64,7 @@ namespace GenVersion
         }
         public void addVersion(Version v)
         {
-            JsonPaserWeb web = new JsonPaserWeb();
+            JsonParserWeb web = new JsonParserWeb();
             // Read before the writer opens, because opening the writer empties the file.
             List<Version> vlist =  getVersions();
             StreamWriter sw = streamWriter();
@@ -81,7 +81,7 @@ namespace GenVersion
         /// </summary>
         public void updateVersion(List<Version> versions)
         {
-            JsonPaserWeb web = new JsonPaserWeb();
+            JsonParserWeb web = new JsonParserWeb();
             StreamWriter sw = streamWriter();
 
             history.versions = versions;
@@ -93,7 +93,7 @@ namespace GenVersion
         }
         private VersionHistory history;
 
-        private class JsonPaserWeb
+        private class JsonParserWeb
         {
             public string Serialize(VersionHistory obj)
             {
@@ -148,7 +148,7 @@ namespace GenVersion
             ProcessTool pt = new ProcessTool("fromelf",
                 String.Format("--bin  \"{0}\" --output \"{1}\" ",tmplist[0].FullName.Replace("\"", "\\\""),
                 outputname.Replace("\"", "\\\"")));
-            pt.Excute();
+            pt.Execute();
             // Read through BaseStream as raw bytes, so no text decoding touches the binary.
             StreamReader sr = new StreamReader(outputname);
             byte[] content = new byte[sr.BaseStream.Length];

@@ -30,7 +30,7 @@ namespace GenVersion
                  };
     
         }
-        public string Excute()
+        public string Execute()
         {
             process.Start();
             // Reading begins only after Start, and WaitForExit without a timeout also waits for
